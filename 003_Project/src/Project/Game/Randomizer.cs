@@ -1,0 +1,9 @@
+using System;
+
+namespace Moe_Dun2.Game
+{
+    static class Randomizer
+    {
+        internal static readonly Random Instance = new Random();
+    }
+}
