@@ -13,7 +13,7 @@ namespace Moe_Dun2.Resource
         /// <summary>
         /// アイテムなし
         /// </summary>
-        Not = 0,
+        Null = 0,
 
         [ItemType("武器"), ItemDefaultPlusNumber(1, 11)]
         Weapon = 1,

@@ -555,7 +555,7 @@ namespace Moe_Dun2.Game
                         str = str + item.Name + " + " + item.PlusNumber;
                         break;
 
-                    case ItemType.Chikusen:
+                    case ItemType.Ring:
                         if (!item.IsEquip)
                             str = "  ";
                         else
@@ -563,13 +563,13 @@ namespace Moe_Dun2.Game
                         str += item.Name;
                         break;
 
-                    case ItemType.AttributeAttack:
-					case ItemType.AttributeGuard:
+                    case ItemType.Book:
+					case ItemType.Wand:
 						str = item.Name + "[" + item.PlusNumber + "]";
 						break;
 						
-					case ItemType.Heal:
-					case ItemType.SetTrap:
+					case ItemType.Expendable:
+					case ItemType.Null:
 					case ItemType.Other:
 						str = item.Name;
 						break;
