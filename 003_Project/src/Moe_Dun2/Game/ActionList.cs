@@ -585,7 +585,7 @@ namespace Moe_Dun2.Game
                         index = EnemyEncountData.Instance.Array.Count - 1;
                     }
 
-                    NullEnemy[randomTarget].EnemyCall(Randomizer.Instance.Next(0, EnemyEncountData.Instance.Array[index].Array.Length));
+                    NullEnemy[randomTarget].EnemyCall(EnemyEncountData.Instance.Array[index].Array[Randomizer.Instance.Next(0, EnemyEncountData.Instance.Array[index].Array.Length)]);
                     returnString += NullEnemy[randomTarget].Name + "が現れた\n";
                 }
             }

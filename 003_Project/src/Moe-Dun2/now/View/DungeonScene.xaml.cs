@@ -173,7 +173,7 @@ namespace Moe_Dun2.Game
 				
 			for(int i = 0; i < encount; i++){
 				num = Randomizer.Instance.Next(0, EnemyEncountData.Instance.Array[floor].Array.Length);
-		        CharacterGroup.Enemies[i].EnemyCall(num);
+		        CharacterGroup.Enemies[i].EnemyCall(EnemyEncountData.Instance.Array[floor].Array[num]);
 			}			
         }
 
