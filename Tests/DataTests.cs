@@ -10,6 +10,17 @@ namespace Moe_Dun2.Tests
 {
     public class DataTests
     {
+        /// <summary>
+        /// DataCreateScene.PlayDataReset
+        /// </summary>
+        internal static void NewGame()
+        {
+            CharacterGroup.Player.Init();
+            CharacterGroup.Enemies.Init();
+            HasItemList.Instance.Init();
+            DungeonData.Instance.Init();
+        }
+
         [Fact]
         public void TablesLoadWithTheItemTypesTheGameHandles()
         {
@@ -42,10 +53,7 @@ namespace Moe_Dun2.Tests
         public void NewGameIsSavedAndContinueRestoresIt()
         {
             // DataCreateScene.NewGameClickEvent(2), then some play
-            CharacterGroup.Player.Init();
-            CharacterGroup.Enemies.Init();
-            HasItemList.Instance.Init();
-            DungeonData.Instance.Init();
+            NewGame();
             DungeonData.Instance.SaveDataID = 2;
             DungeonData.Instance.DungeonID = DungeonID.Dungeon3;
             DungeonData.Instance.NowFloor = 4;
@@ -54,10 +62,7 @@ namespace Moe_Dun2.Tests
             HasItemList.Instance[0].Get(ItemIDList.HealGrass2);
             SaveData.Save(2);
 
-            CharacterGroup.Player.Init();
-            CharacterGroup.Enemies.Init();
-            HasItemList.Instance.Init();
-            DungeonData.Instance.Init();
+            NewGame();
             Assert.True(SaveData.Load(2));
 
             Assert.Equal(7, CharacterGroup.Player.Exp);

@@ -749,6 +749,7 @@ namespace Moe_Dun2.Game.State
 
         private string UseOrThrowDamageItemConst(CharacterState target, int damage)
         {
+            if (target.IsNull) return "";
             var damageNumber = (int)(damage * CharacterDamageMath.GetDamagePercent());
             string message = "";
             target.NowHp -= damageNumber;

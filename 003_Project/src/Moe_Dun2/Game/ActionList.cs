@@ -597,6 +597,12 @@ namespace Moe_Dun2.Game
             return returnString;
         }
 
+        CharacterState GetRandomEnemy()
+        {
+            var PresentEnemy = Array.FindAll(CharacterGroup.Enemies.Array, delegate (CharacterState target) { return !target.IsNull; });
+            return PresentEnemy[Randomizer.Instance.Next(0, PresentEnemy.Length)];
+        }
+
         string ShamanAction(CharacterState enemy)
         {
             string returnString = "";
@@ -605,7 +611,7 @@ namespace Moe_Dun2.Game
             int random = Randomizer.Instance.Next(0, 101);
             if (random < 20)
             {
-                CharacterState RandomEnemy = CharacterGroup.Enemies[Randomizer.Instance.Next(0, CharacterGroup.Enemies.Length)];
+                CharacterState RandomEnemy = GetRandomEnemy();
 
                 returnString = enemy.Name + "は謎の魔法を唱えた\n" + RandomEnemy.Name + "の行動回数が2になった\n";
 
@@ -627,7 +633,7 @@ namespace Moe_Dun2.Game
             int random = Randomizer.Instance.Next(0, 101);
             if (random < 20)
             {
-                CharacterState RandomEnemy = CharacterGroup.Enemies[Randomizer.Instance.Next(0, CharacterGroup.Enemies.Length)];
+                CharacterState RandomEnemy = GetRandomEnemy();
 
                 returnString = enemy.Name + "は謎の魔法を唱えた\n" + RandomEnemy.Name + "の行動回数が2になった\n";
 
@@ -649,7 +655,7 @@ namespace Moe_Dun2.Game
             int random = Randomizer.Instance.Next(0, 101);
             if (random < 50)
             {
-                CharacterState RandomEnemy = CharacterGroup.Enemies[Randomizer.Instance.Next(0, CharacterGroup.Enemies.Length)];
+                CharacterState RandomEnemy = GetRandomEnemy();
 
                 returnString = enemy.Name + "は謎の魔法を唱えた\n" + RandomEnemy.Name + "の行動回数が2になった\n";
 
@@ -803,7 +809,7 @@ namespace Moe_Dun2.Game
             int random = Randomizer.Instance.Next(0, 101);
             if (random < 50)
             {
-                CharacterState RandomEnemy = CharacterGroup.Enemies[Randomizer.Instance.Next(0, CharacterGroup.Enemies.Length)];
+                CharacterState RandomEnemy = GetRandomEnemy();
 
                 returnString = enemy.Name + "は祈りをささげた\n";
 
@@ -1301,7 +1307,7 @@ namespace Moe_Dun2.Game
             int random = Randomizer.Instance.Next(0, 101);
             if (random < 50)
             {
-                CharacterState RandomEnemy = CharacterGroup.Enemies[Randomizer.Instance.Next(0, CharacterGroup.Enemies.Length)];
+                CharacterState RandomEnemy = GetRandomEnemy();
 
                 returnString += enemy.Name + "は踊った\n";
                 switch (Randomizer.Instance.Next(0, 2))
