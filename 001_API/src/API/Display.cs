@@ -16,7 +16,7 @@ namespace Moe_Dun2.API {
 
 		const string screenShotName = "ss.png";
 
-		internal const int Width = 500;
+		internal const int Width = 730;
 		internal const int Height = 500;
 
 		Form form;

@@ -57,6 +57,12 @@ namespace Moe_Dun2.API {
 			this.InvalidateVisual();
 		}
 
+		protected override Size MeasureOverride(Size availableSize) {
+			var formattedText = this.CreateFormattedText();
+
+			return formattedText == null ? new Size() : new Size(formattedText.Width, formattedText.Height);
+		}
+
 		protected override void OnRender(DrawingContext drawingContext) {
 			var formattedText = this.CreateFormattedText();
 
