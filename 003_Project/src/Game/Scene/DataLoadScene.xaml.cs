@@ -23,6 +23,11 @@ namespace Moe_Dun2.Game
         {
             if (SaveData.Load(num))
             {
+                if (DungeonData.Instance.DungeonID == DungeonID.No)
+                {
+                    Display.Instance.Scene = new DungeonSelectScene();
+                    return;
+                }
                 Display.Instance.Scene = new DungeonScene();
             }
         }
