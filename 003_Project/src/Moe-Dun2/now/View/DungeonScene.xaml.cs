@@ -595,6 +595,8 @@ namespace Moe_Dun2.Game
                             if (enemies[i].IsMovementStop
                                 || enemies[i].Abnormal == CharacterAbnormal.SkillForget) {
                                 child.Source = (BitmapSource)BitmapList.Array[enemies[i].ID];
+                            } else {
+                                child.Source = null;
                             }
                             break;
                         default:
@@ -670,7 +672,7 @@ namespace Moe_Dun2.Game
         }
 
         protected override void OnTick() {
-            if (this.IsAutoCommand) {
+            if (this.IsAutoCommand && !this.isGameClear) {
                 this.autoCommandWait++;
 
                 if (this.autoCommandWait > 15) {
@@ -731,8 +733,7 @@ namespace Moe_Dun2.Game
                     this.autoCommandWait = 0;
                     this.MessageText.Text = str;
 
-                    if (this.CheckGameOver())
-                        this.GameOver();
+                    this.CheckGameOver();
                 }
                 this.DisplayUpdate();
             }

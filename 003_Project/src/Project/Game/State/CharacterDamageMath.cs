@@ -10,7 +10,7 @@ namespace Moe_Dun2.Game.State
         /// <returns>攻撃力</returns>
         internal static float GetAttackNumber(int attackerPower, int attackerWeaponPlusNumber)
         {
-            return attackerPower + attackerPower * attackerWeaponPlusNumber / 20;
+            return attackerPower + attackerPower * attackerWeaponPlusNumber / 20f;
         }
 
         /// <summary>
@@ -21,7 +21,7 @@ namespace Moe_Dun2.Game.State
         /// <returns>防御力</returns>
         internal static float GetDefenseNumber(int targetGuard, int targetShieldPlusNumber)
         {
-            return targetGuard / 5 + targetShieldPlusNumber / 2;
+            return targetGuard / 5f + targetShieldPlusNumber / 2f;
         }
 
         /// <summary>
