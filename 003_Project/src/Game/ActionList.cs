@@ -493,7 +493,7 @@ namespace Moe_Dun2.Game
                 {
                     int randomTarget = Randomizer.Instance.Next(0, NullEnemy.Length);
 
-                    NullEnemy[randomTarget].EnemyCall(19);
+                    NullEnemy[randomTarget].EnemyCall((int)EnemyIDList.Idol);
                     returnString  = enemy.Name + "は別々に行動してきた\n";
                     returnString += NullEnemy[randomTarget].Name + "が現れた\n";
                 }
@@ -522,7 +522,7 @@ namespace Moe_Dun2.Game
                 if (NullEnemy.Length > 0)
                 {
                     int randomTarget = Randomizer.Instance.Next(0, NullEnemy.Length);
-                    NullEnemy[randomTarget].EnemyCall(31);
+                    NullEnemy[randomTarget].EnemyCall((int)EnemyIDList.YankeeGirl);
                     returnString += NullEnemy[randomTarget].Name + "が現れた\n";
                 }
             }
@@ -549,7 +549,7 @@ namespace Moe_Dun2.Game
                 if (NullEnemy.Length > 0)
                 {
                     int randomTarget = Randomizer.Instance.Next(0, NullEnemy.Length);
-                    NullEnemy[randomTarget].EnemyCall(39);
+                    NullEnemy[randomTarget].EnemyCall((int)EnemyIDList.ZombieLady);
                     returnString += NullEnemy[randomTarget].Name + "が現れた\n";
                 }
             }

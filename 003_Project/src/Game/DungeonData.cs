@@ -28,8 +28,8 @@ namespace Moe_Dun2.Game
         {
             DungeonID = DungeonID.No;
             SaveDataID = 0;
-            NowFloor = 1;
-            FloorLimit = 1000;
+            NowFloor = Const.MinNowFloor;
+            FloorLimit = Const.MaxFloorLimit;
             IsFindStairs = false;
             MovementTurnTarget = MovementTurnTarget.Player;
         }

@@ -12,7 +12,7 @@ namespace Moe_Dun2.Game
             : base()
         {
             InitializeComponent();
-            TopText.Text = "どのデータで始めますか？";
+            TopText.Text = DataSceneConst.NewGameTopText;
             MouseRightButtonDown += (sender, e) => { Display.Instance.Scene = new TitleScene(); };
             Data1Button.MouseLeftButtonDown += (sender, e) => { NewGameClickEvent(1); };
             Data2Button.MouseLeftButtonDown += (sender, e) => { NewGameClickEvent(2); };

@@ -12,7 +12,7 @@ namespace Moe_Dun2.Game
             : base()
         {
             InitializeComponent();
-            TopText.Text = "どのデータを読込ますか？";
+            TopText.Text = DataSceneConst.LoadGameTopText;
             MouseRightButtonDown += (sender, e) => { Display.Instance.Scene = new TitleScene(); };
             Data1Button.MouseLeftButtonDown += (sender, e) => { LoadGameClickEvent(1); };
             Data2Button.MouseLeftButtonDown += (sender, e) => { LoadGameClickEvent(2); };

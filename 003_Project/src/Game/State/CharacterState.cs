@@ -19,7 +19,7 @@ namespace Moe_Dun2.Game.State
             internal const int MaxPower = 200;
             internal const int MaxGuard = 200;
             internal const int MaxExp = 99999;
-            internal const int MaxAbnormalLimirTurn = 999;
+            internal const int MaxAbnormalLimitTurn = 999;
         }
         private static class EnemyConst
         {
@@ -89,8 +89,8 @@ namespace Moe_Dun2.Game.State
         }
         private void PlayerInit()
         {
-            maxPower = 200;
-            maxGuard = 200;
+            maxPower = PlayerConst.MaxPower;
+            maxGuard = PlayerConst.MaxGuard;
             Lv = PlayerConst.StartLv;
             MaxHp = PlayerConst.StartHp;
             NowHp = PlayerConst.StartHp;
@@ -249,7 +249,7 @@ namespace Moe_Dun2.Game.State
         public int AbnormalLimitTurn
         {
             get { return abnormalLimitTurn; }
-            set { abnormalLimitTurn = Utility.NumberRange<int>(value, 0, PlayerConst.MaxAbnormalLimirTurn); }
+            set { abnormalLimitTurn = Utility.NumberRange<int>(value, 0, PlayerConst.MaxAbnormalLimitTurn); }
         }
         /// <summary>
         /// プレイヤーや、敵に異常状態を変える時に使える。
@@ -492,7 +492,7 @@ namespace Moe_Dun2.Game.State
                                 item.Delete(player);
                             }
                         });
-                        str += Moe_Dun2.Resource.ItemData.Array[19].Name + "を装備していたため、また爆発した\n";
+                        str += ItemData.Array[(int)ItemIDList.DoubleExplodeRing].Name + "を装備していたため、また爆発した\n";
                         str += player.Name + "は爆発に巻き込まれ、倒れた・・・\n";
                     }
                 }
