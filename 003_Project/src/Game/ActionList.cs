@@ -290,8 +290,8 @@ namespace Moe_Dun2.Game
             string returnString = "";
             CharacterState player = CharacterGroup.Player;
 
-            int randomHage = Randomizer.Instance.Next(0, 101);
-            if (randomHage < 80)
+            int random = Randomizer.Instance.Next(0, 101);
+            if (random < 80)
             {
                 returnString = enemy.Name + "は弱化の魔法を唱えた\n" + player.Name + "は少し弱くなった\n";
 

@@ -12,7 +12,7 @@ namespace Moe_Dun2.Game
 
     public sealed partial class DungeonScene : Scene {
         
-        private bool isGameClear;
+        private bool isGameOver;
         private bool isAutoCommand;
         private int autoCommandWait;
         private bool IsAutoCommand {
@@ -87,12 +87,12 @@ namespace Moe_Dun2.Game
             if (Array.TrueForAll(CharacterGroup.Enemies.Array, enemy => (enemy.IsNull))) {
                 var str = pc.Name + "は前に進みました\n";
 
-                var ind = Randomizer.Instance.Next(0, 101);
+                var random = Randomizer.Instance.Next(0, 101);
 
-                if (ind < 40) {
+                if (random < 40) {
                     DungeonData.Instance.IsFindStairs = false;
                     str += "何もなかった";
-                } else if (ind < 70) {
+                } else if (random < 70) {
                     var index = Moe_Dun2.Game.State.HasItemList.Instance.HasItemCount;
                     var num = Randomizer.Instance.Next(0, Enum.GetNames(typeof(ItemIDList)).Length);
                     DungeonData.Instance.IsFindStairs = false;
@@ -106,7 +106,7 @@ namespace Moe_Dun2.Game
                     } else {
                         str += "所持品がいっぱいで、アイテムを拾えなかった\n";
                     }
-                } else if (ind < 80) {
+                } else if (random < 80) {
                     DungeonData.Instance.IsFindStairs = false;
                     str += "敵が現れた";
                     this.EncounterEnemies();
@@ -350,7 +350,7 @@ namespace Moe_Dun2.Game
         }
 
         private void GameOver() {
-            this.isGameClear = true;
+            this.isGameOver = true;
             this.ButtonList1.IsEnabled = false;
             this.ButtonList2.IsEnabled = false;
             this.EnemyTargetSelect.IsEnabled = false;
@@ -382,13 +382,13 @@ namespace Moe_Dun2.Game
 
         private void ItemUseButtonEvent() {
             var pc = CharacterGroup.Player;
-            var item = Moe_Dun2.Game.State.HasItemList.Instance;
+            var items = Moe_Dun2.Game.State.HasItemList.Instance;
 
-            var list = HasItemList.SelectedIndex;
+            var index = HasItemList.SelectedIndex;
 
-            if (list >= 0) {
-                if (!item[list].IsNull) {
-                    this.MessageText.Text = item[list].Use(pc, CharacterGroup.Enemies[this.GetEnemyTarget()]);
+            if (index >= 0) {
+                if (!items[index].IsNull) {
+                    this.MessageText.Text = items[index].Use(pc, CharacterGroup.Enemies[this.GetEnemyTarget()]);
                     this.PlayerTurnEnd();
                 } else {
                     this.MessageText.Text = pc.Name + "はアイテムを手に取っていない\n";
@@ -400,13 +400,13 @@ namespace Moe_Dun2.Game
 
         private void ItemDeleteButtonEvent() {
             var pc = CharacterGroup.Player;
-            var item = Moe_Dun2.Game.State.HasItemList.Instance;
+            var items = Moe_Dun2.Game.State.HasItemList.Instance;
 
-            var list = HasItemList.SelectedIndex;
+            var index = HasItemList.SelectedIndex;
 
-            if (list >= 0) {
-                if (!item[list].IsNull) {
-                    this.MessageText.Text = item[list].Delete(pc);
+            if (index >= 0) {
+                if (!items[index].IsNull) {
+                    this.MessageText.Text = items[index].Delete(pc);
                     this.PlayerTurnEnd();
                 } else {
                     this.MessageText.Text = pc.Name + "は空気をを捨てました\n";
@@ -418,13 +418,13 @@ namespace Moe_Dun2.Game
 
         private void ItemThrowButtonEvent() {
             var pc = CharacterGroup.Player;
-            var item = Moe_Dun2.Game.State.HasItemList.Instance;
+            var items = Moe_Dun2.Game.State.HasItemList.Instance;
 
-            var list = HasItemList.SelectedIndex;
+            var index = HasItemList.SelectedIndex;
             
-            if (list >= 0) {
-                if (!item[list].IsNull) {
-                    this.MessageText.Text = item[list].Throw(pc, CharacterGroup.Enemies[this.GetEnemyTarget()]);
+            if (index >= 0) {
+                if (!items[index].IsNull) {
+                    this.MessageText.Text = items[index].Throw(pc, CharacterGroup.Enemies[this.GetEnemyTarget()]);
                     this.PlayerTurnEnd();
                     
                 } else {
@@ -458,7 +458,7 @@ namespace Moe_Dun2.Game
         }
 
         private void HasItemListSelectEvent(RoutedEventArgs e) {
-            if (!this.isGameClear && !this.IsAutoCommand) {
+            if (!this.isGameOver && !this.IsAutoCommand) {
                 if (this.HasItemList.Items.Count == 0) {
                     e.Handled = true;
                 } else {
@@ -666,13 +666,13 @@ namespace Moe_Dun2.Game
         }
 
         protected override void OnGameClosing() {
-            if (isGameClear == false) {
+            if (isGameOver == false) {
                 SaveData.Save(DungeonData.Instance.SaveDataID);
             }
         }
 
         protected override void OnTick() {
-            if (this.IsAutoCommand && !this.isGameClear) {
+            if (this.IsAutoCommand && !this.isGameOver) {
                 this.autoCommandWait++;
 
                 if (this.autoCommandWait > 15) {

@@ -176,36 +176,36 @@ namespace Moe_Dun2.Game.State
 
         internal string Use(CharacterState user, CharacterState target)
         {
-            var messasge = "";
-            messasge += user.Name + "は" + Name + "を使った\n";
+            var message = "";
+            message += user.Name + "は" + Name + "を使った\n";
             switch (ItemType)
             {
                 case ItemType.Weapon:
-                    messasge += UseOrThrowDamageItem(user, PlusNumber, target);
+                    message += UseOrThrowDamageItem(user, PlusNumber, target);
                     break;
                 case ItemType.Shield:
-                    messasge += UseOrThrowDamageItem(user, PlusNumber, target);
+                    message += UseOrThrowDamageItem(user, PlusNumber, target);
                     break;
                 case ItemType.Ring:
-                    messasge += UseOrThrowDamageItem(user, 0, target);
+                    message += UseOrThrowDamageItem(user, 0, target);
                     break;
                 case ItemType.Book:
-                    messasge += UseBook(user);
+                    message += UseBook(user);
                     break;
                 case ItemType.Wand:
-                    messasge += UseWand(user, target);
+                    message += UseWand(user, target);
                     break;
                 case ItemType.Expendable:
-                    messasge += UseExpendable(user);
+                    message += UseExpendable(user);
                     break;
                 case ItemType.Other:
-                    messasge += UseOrThrowDamageItem(user, -10, target);
+                    message += UseOrThrowDamageItem(user, -10, target);
                     break;
                 default:
                     throw new InvalidOperationException();
             }
             UseTimeItemDeleteCheck();
-            return messasge;
+            return message;
         }
 
         private void UseTimeItemDeleteCheck()
