@@ -67,7 +67,7 @@ namespace Moe_Dun2.Resource
 
         static ReadOnlyCollection<EnemyData> LoadArray()
         {
-            var ary = ResourceLoader.LoadDataResource(fileName, length, (str, i) =>
+            return ResourceLoader.LoadDataResource(fileName, length, (str, i) =>
                 new EnemyData
                 {
                     Name = str[nameTag],
@@ -78,7 +78,6 @@ namespace Moe_Dun2.Resource
                     AttackCount = int.Parse(str[attackCountTag]),
                     Exp = int.Parse(str[expTag])
                 });
-            return ary;
         }
     }
 }

@@ -72,15 +72,13 @@ namespace Moe_Dun2.Resource
         static ReadOnlyCollection<ItemData> LoadArray()
         {
             var dict = CreateItemTypeDictionary();
-            var ary = ResourceLoader.LoadDataResource(fileName, length, (str, i) =>
+            return ResourceLoader.LoadDataResource(fileName, length, (str, i) =>
                 new ItemData
                 {
                     ItemType = dict[str[itemTypeTag]],
                     Name = str[nameTag],
                     Message = str[messageTag],
                 });
-
-            return ary;
         }
 
         /// <summary>

@@ -3,7 +3,6 @@ namespace Moe_Dun2.Game
     using System;
     using System.Windows.Controls;
     using System.Windows;
-    using System.Windows.Media.Imaging;
     using System.IO;
     using Moe_Dun2.API;
     using Moe_Dun2.Resource;
@@ -82,7 +81,6 @@ namespace Moe_Dun2.Game
 
         private void MoveButtonEvent() {
             var pc = CharacterGroup.Player;
-            var dd = DungeonData.Instance;
 
             if (Array.TrueForAll(CharacterGroup.Enemies.Array, enemy => (enemy.IsNull))) {
                 var str = pc.Name + "は前に進みました\n";
@@ -179,7 +177,6 @@ namespace Moe_Dun2.Game
 
         private void EscapeButtonEvent() {
             var pc = CharacterGroup.Player;
-            var dd = DungeonData.Instance;
 
             var str = "";
             
@@ -217,7 +214,6 @@ namespace Moe_Dun2.Game
 
         private void StopButtonEvent() {
             var pc = CharacterGroup.Player;
-            var dd = DungeonData.Instance;
 
             var str = "";
             if (Array.TrueForAll(CharacterGroup.Enemies.Array, enemy => (enemy.IsNull))) {
@@ -265,7 +261,6 @@ namespace Moe_Dun2.Game
 
         private void AttackButtonEvent() {
 			var pc = CharacterGroup.Player;
-			var dd = DungeonData.Instance;
 
 		    if (Array.TrueForAll(CharacterGroup.Enemies.Array, enemy => (enemy.IsNull))) {
 		        this.MessageText.Text = pc.Name + "「とりあえず素振りの練習っと」\n";
@@ -478,7 +473,7 @@ namespace Moe_Dun2.Game
             var children = this.EnemyTargetSelect.Children;
             for (int i = 0; i < children.Count; i++) {
                 var child = children[i] as CheckSelectButton;
-                child.IsChecked = ((object)child == target);
+                child.IsChecked = (child == target);
             }
         }
 
@@ -594,13 +589,13 @@ namespace Moe_Dun2.Game
                         case EnemyIDList.MotherNinja:
                             if (enemies[i].IsMovementStop
                                 || enemies[i].Abnormal == CharacterAbnormal.SkillForget) {
-                                child.Source = (BitmapSource)BitmapList.Array[enemies[i].ID];
+                                child.Source = BitmapList.Array[enemies[i].ID];
                             } else {
                                 child.Source = null;
                             }
                             break;
                         default:
-                            child.Source = (BitmapSource)BitmapList.Array[enemies[i].ID];
+                            child.Source = BitmapList.Array[enemies[i].ID];
                             break;
                     }
                 } else {

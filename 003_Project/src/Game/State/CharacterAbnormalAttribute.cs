@@ -38,16 +38,15 @@ namespace Moe_Dun2.Game.State
         /// <returns>戻り値</returns>
         internal static CharacterAbnormalAttribute GetAttribute(CharacterAbnormal abnormal)
         {
-            var dic = data;
-            if (!dic.ContainsKey(abnormal))
+            if (!data.ContainsKey(abnormal))
             {
                 var attributeType = typeof(CharacterAbnormalAttribute);
                 var characterAbnormalType = abnormal.GetType();
                 var fieldInfo = characterAbnormalType.GetField(abnormal.ToString());
                 var attribute = Attribute.GetCustomAttribute(fieldInfo, attributeType);
-                dic.Add(abnormal, attribute as CharacterAbnormalAttribute);
+                data.Add(abnormal, attribute as CharacterAbnormalAttribute);
             }
-            return dic[abnormal];
+            return data[abnormal];
         }
 
         /// <summary>
