@@ -38,7 +38,7 @@ namespace Moe_Dun2.Resource
     }
 
     /// <summary>
-    /// アイテムの鉄傘のデータを提供します。
+    /// アイテムのデータを提供します。
     /// </summary>
     public sealed class ItemData
     {
@@ -113,7 +113,7 @@ namespace Moe_Dun2.Resource
         internal ItemTypeAttribute(string name) { Name = name; }
     }
     /// <summary>
-    /// アイテムが強化されるときの鉄傘
+    /// アイテムが強化されるときの範囲
     /// </summary>
     public sealed class ItemDefaultPlusNumberAttribute : Attribute
     {
